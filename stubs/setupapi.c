@@ -3,37 +3,33 @@
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <errno.h>
-#include <fcntl.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <sys/utsname.h>
-#include <unistd.h>
 
-/* Copies the INF into the current folder as the first free oem<N>.inf; 0 when it cannot be read. */
+/* Copies the INF into the current folder as the first free oem<N>.inf. */
 int SetupCopyOEMInf(const char *sourceInfFileName, const char *oemSourceMediaLocation,
                     int oemSourceMediaType, int copyStyle, const char *destinationInfFileName,
                     int destinationInfFileNameSize, int *requiredSize,
                     const char *destinationInfFileNameComponent)
 {
-    FILE *source = fopen(sourceInfFileName, "rb");
+    FILE *source = fopen(sourceInfFileName, "rb"), *destination = NULL;
     char name[32], buffer[4096];
-    int destination = -1;
     size_t count;
     if (!source)
         return 0;
-    for (int n = 0; destination < 0; n++) {
+    for (int n = 0; !destination; n++) {
         snprintf(name, sizeof name, "oem%d.inf", n);
-        destination = open(name, O_WRONLY | O_CREAT | O_EXCL, 0644);
-        if (destination < 0 && errno != EEXIST) {
+        if (!(destination = fopen(name, "wbx")) && errno != EEXIST) {
             fclose(source);
             return 0;
         }
     }
     while ((count = fread(buffer, 1, sizeof buffer, source)) > 0)
-        write(destination, buffer, count);
+        fwrite(buffer, 1, count, destination);
     fclose(source);
-    close(destination);
+    fclose(destination);
     *requiredSize = strlen(name) + 1;
     return 1;
 }

@@ -62,6 +62,7 @@ namespace installInfFile
             // With a null destination buffer and size 0, the name assigned in the driver store is
             // not returned.
             bool result = SetupCopyOEMInf(@"C:\Windows\INF\ehxusbport.inf", "", OemSourceMediaType.SPOST_NONE, OemCopyStyle.SP_COPY_NEWER, null, 0, ref requiredSize, null);
+            Environment.ExitCode = result ? 0 : 1;
         }
     }
 }

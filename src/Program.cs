@@ -36,8 +36,7 @@ namespace installInfFile
         static void Main(string[] args)
         {
             int k = 0;
-            OperatingSystem os = Environment.OSVersion;
-            Version version = os.Version;
+            Version version = Environment.OSVersion.Version;
 
             // Windows 8 reports version 6.2, so 6.0 and 6.1 return here before any waiting or
             // installing.

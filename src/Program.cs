@@ -35,7 +35,7 @@ namespace installInfFile
 
         static void Main(string[] args)
         {
-            int k = 0;
+            int checks = 0;
             Version version = Environment.OSVersion.Version;
 
             // Windows 8 reports version 6.2, so 6.0 and 6.1 return here before any waiting or
@@ -50,12 +50,12 @@ namespace installInfFile
             do
             {
                 Thread.Sleep(1000);
-                ++k;
+                ++checks;
                 if (System.IO.File.Exists("C:\\Windows\\INF\\ehxusbport.inf"))
                 {
                     break;
                 }
-            } while (k != 20);
+            } while (checks != 20);
 
             int requiredSize = 0;
             // With a null destination buffer and size 0, the name assigned in the driver store is
